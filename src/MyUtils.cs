@@ -36,10 +36,9 @@ namespace PDFSplit
         {
             if (ePort == null)
             {
-                Type ePortType = Type.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-8DDD5602342B"));
                 try
                 {
-                    ePort = (eDocPort32.Port)Activator.CreateInstance(ePortType);
+                    ePort = new eDocPort32.Port();
                 }
                 catch
                 {
@@ -224,10 +223,9 @@ namespace PDFSplit
             var sFolder = "";
             eDocPort32.Port ep = null;
 
-            Type ePortType = Type.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-8DDD5602342B"));
             try
             {
-                ep = (eDocPort32.Port)Activator.CreateInstance(ePortType);
+                ep = new eDocPort32.Port();
             }
             catch
             {

@@ -101,6 +101,8 @@ namespace PDFSplit
                     {
                         destinationPrinter = plugParam;
                         destinationPrinterAltName = GetPrinterAltName(plugParam);
+                        MyUtils.argPrinter = destinationPrinter;
+                        MyUtils.argPrinterAlt = destinationPrinterAltName;
                         if (destinationPrinterAltName.ToLower() == "eDocnpf".ToLower())
                             freePrinter = true;
                     }
@@ -215,7 +217,7 @@ namespace PDFSplit
                     eDocPort32.Port eport = null;
                     try
                     {
-                        eport = (eDocPort32.Port)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-8DDD5602342B")));
+                        eport = new eDocPort32.Port();
                     }
                     catch { }
                     if (eport == null)
@@ -240,7 +242,7 @@ namespace PDFSplit
                     eDocPort32.Port eport = null;
                     try
                     {
-                        eport = (eDocPort32.Port)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-8DDD5602342B")));
+                        eport = new eDocPort32.Port();
                     }
                     catch { }
                     if (eport == null)
@@ -1138,7 +1140,7 @@ namespace PDFSplit
             eDocPort32.Port ePort = null;
             try
             {
-                ePort = (eDocPort32.Port)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-8DDD5602342B")));
+                ePort = new eDocPort32.Port();
             }
             catch { }
             if (ePort == null)
@@ -1246,7 +1248,7 @@ namespace PDFSplit
             eDocPort32.Port ePort = null;
             try
             {
-                ePort = (eDocPort32.Port)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("34023581-E0C5-4605-B27E-8DDD5602342B")));
+                ePort = new eDocPort32.Port();
             }
             catch { }
             if (ePort == null)
