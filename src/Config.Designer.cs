@@ -134,7 +134,7 @@ namespace PDFSplit
             this.gbSplitBy.Controls.Add(this.rbBarcodes);
             this.gbSplitBy.Location = new System.Drawing.Point(12, 192);
             this.gbSplitBy.Name = "gbSplitBy";
-            this.gbSplitBy.Size = new System.Drawing.Size(190, 95);
+            this.gbSplitBy.Size = new System.Drawing.Size(190, 100);
             this.gbSplitBy.TabIndex = 11;
             this.gbSplitBy.Text = "Split at";
             // 
@@ -170,7 +170,7 @@ namespace PDFSplit
             this.gbPages.Controls.Add(this.tbEveryPage);
             this.gbPages.Location = new System.Drawing.Point(212, 192);
             this.gbPages.Name = "gbPages";
-            this.gbPages.Size = new System.Drawing.Size(198, 95);
+            this.gbPages.Size = new System.Drawing.Size(198, 100);
             this.gbPages.TabIndex = 12;
             this.gbPages.Text = "Page numbers";
             // 
@@ -184,7 +184,7 @@ namespace PDFSplit
             // 
             // tbChoosePages
             // 
-            this.tbChoosePages.Location = new System.Drawing.Point(10, 42);
+            this.tbChoosePages.Location = new System.Drawing.Point(10, 46);
             this.tbChoosePages.Name = "tbChoosePages";
             this.tbChoosePages.Size = new System.Drawing.Size(178, 20);
             this.tbChoosePages.TabIndex = 1;
@@ -192,16 +192,16 @@ namespace PDFSplit
             // rbEveryPage
             // 
             this.rbEveryPage.AutoSize = true;
-            this.rbEveryPage.Location = new System.Drawing.Point(10, 68);
+            this.rbEveryPage.Location = new System.Drawing.Point(10, 72);
             this.rbEveryPage.Name = "rbEveryPage";
             this.rbEveryPage.TabIndex = 2;
             this.rbEveryPage.Text = "Every N pages:";
             // 
             // tbEveryPage
             // 
-            this.tbEveryPage.Location = new System.Drawing.Point(120, 67);
+            this.tbEveryPage.Location = new System.Drawing.Point(130, 71);
             this.tbEveryPage.Name = "tbEveryPage";
-            this.tbEveryPage.Size = new System.Drawing.Size(68, 20);
+            this.tbEveryPage.Size = new System.Drawing.Size(58, 20);
             this.tbEveryPage.TabIndex = 3;
             // 
             // labelBarcodes
