@@ -18,8 +18,7 @@ namespace GdPicture10
         GenericError,
         InvalidParameter,
         FileNotFound,
-        PDFAccessDenied,
-        BarcodeNotFound
+        PDFAccessDenied
     }
 
     public enum Barcode1DReaderType
