@@ -341,6 +341,8 @@ namespace PDFSplit
                     MessageBox.Show(new ForeWnd(), errDesc, PDFSplit.Properties.Resources.pluginTitle);
                     return 0;
                 }
+                if (sErrors.Count > 0)
+                    return 0;
             }
             else
             {
@@ -500,6 +502,8 @@ namespace PDFSplit
 
 
                 GetSplitMarks(originalFile, out splitPages, inputFiles, downloadFolder); 
+                if (errors.Count > 0 && cfg.bShowErrors)
+                    ShowMessage(hwnd, string.Join("\n", errors.ToArray()));
 
                 License.UnlockDemo("DEMO PDFSplit plugin - www.pdftools.at");
                 if (Test("2PS", 0, 4))
@@ -524,67 +528,74 @@ namespace PDFSplit
 
                     PdfDocument doc = PdfDocument.OpenWrite(originalFile);
 
-                    for (int i = 0; i < splitMarks.Count; i++)
+                    try
                     {
-                        int from = splitMarks[i].Page;
-                        int to = splitPages;
-                        if (i < splitMarks.Count - 1)
-                            to = splitMarks[i + 1].Page - 1;
-
-                        string destPath = splitMarks[i].Path;
-                        bool ck = false;
-
-                        string directoryPath = System.IO.Path.GetDirectoryName(destPath);
-                        if (!System.IO.Directory.Exists(directoryPath))
+                        for (int i = 0; i < splitMarks.Count; i++)
                         {
-                            try
-                            {
-                                System.IO.Directory.CreateDirectory(directoryPath);
-                            }
-                            catch (Exception ex)
-                            {
-                                string err = PDFSplit.Properties.Resources.CannotCreateDestFolder + " " + ex.Message;
-                                errors.Add(err);
-                                ck = true;
-                            }
-                        }
-                        if (!ck)
-                        {
-                            try
-                            {
-                                string fileName = System.IO.Path.GetFileName(destPath);
-                            }
-                            catch (Exception ex)
-                            {
-                                string err = PDFSplit.Properties.Resources.IncorrectDestPath + " \"" + destPath + "\" (" + ex.Message + ")";
-                                errors.Add(err);
-                                ck = true;
-                            }
-                        }
+                            int from = splitMarks[i].Page;
+                            int to = splitPages;
+                            if (i < splitMarks.Count - 1)
+                                to = splitMarks[i + 1].Page - 1;
 
-                        if (!ck)
-                        {
-                            bool bExtracted = false;
-                            try
-                            {
-                                doc.ExtractPages(from, to, destPath);
-                                bExtracted = true;
+                            string destPath = splitMarks[i].Path;
+                            bool ck = false;
 
-                                if (bExtracted)
+                            string directoryPath = System.IO.Path.GetDirectoryName(destPath);
+                            if (!System.IO.Directory.Exists(directoryPath))
+                            {
+                                try
                                 {
-                                    bSave = false;
-                                    for (int j = from; j <= to; j++)
-                                        usedPages[j - 1] = true;
+                                    System.IO.Directory.CreateDirectory(directoryPath);
+                                }
+                                catch (Exception ex)
+                                {
+                                    string err = PDFSplit.Properties.Resources.CannotCreateDestFolder + " " + ex.Message;
+                                    errors.Add(err);
+                                    ck = true;
                                 }
                             }
-                            catch (Exception ex)
+                            if (!ck)
                             {
-                                errors.Add(ex.Message);
+                                try
+                                {
+                                    string fileName = System.IO.Path.GetFileName(destPath);
+                                }
+                                catch (Exception ex)
+                                {
+                                    string err = PDFSplit.Properties.Resources.IncorrectDestPath + " \"" + destPath + "\" (" + ex.Message + ")";
+                                    errors.Add(err);
+                                    ck = true;
+                                }
                             }
 
-                            if (!bExtracted)
-                                badFiles.Add(destPath);
+                            if (!ck)
+                            {
+                                bool bExtracted = false;
+                                try
+                                {
+                                    doc.ExtractPages(from, to, destPath);
+                                    bExtracted = true;
+
+                                    if (bExtracted)
+                                    {
+                                        bSave = false;
+                                        for (int j = from; j <= to; j++)
+                                            usedPages[j - 1] = true;
+                                    }
+                                }
+                                catch (Exception ex)
+                                {
+                                    errors.Add(ex.Message);
+                                }
+
+                                if (!bExtracted)
+                                    badFiles.Add(destPath);
+                            }
                         }
+                    }
+                    finally
+                    {
+                        doc.Dispose();
                     }
 
                     List<int> okPages = new List<int>();
@@ -593,7 +604,6 @@ namespace PDFSplit
                         if (usedPages[i])
                             okPages.Add(i + 1);
                     }
-                    doc.Dispose();
 
                     // remove split pages from original document
                     if (okPages.Count == usedPages.Length)
@@ -787,9 +797,9 @@ namespace PDFSplit
                     catch (Exception ex)
                     {
                         if (cfg.bShowErrors)
-                            errors.Add(ex.Message);
-                        else
                             ShowMessage(hwnd, ex.Message);
+                        else
+                            errors.Add(ex.Message);
                     }
                     if (bSave)
                         return 3;  // OK
@@ -991,6 +1001,7 @@ namespace PDFSplit
                             iPages1.Add(n1);
                     }
                     iPages1.Sort();
+                    pages1 = new string[iPages1.Count];
                     for (int i = 0; i < iPages1.Count; i++)
                     {
                         pages1[i] = iPages1[i].ToString();
@@ -1089,12 +1100,12 @@ namespace PDFSplit
                             }
                             img.Barcode1DReaderClear();
                         }
-                        img.ReleaseGdPictureImage(imgId);
                     }
+                    img.ReleaseGdPictureImage(imgId);
                 }
             }
 
-            pdf.ClosePath();
+            pdf.CloseDocument();
             pdf = null;
         }
         private static bool IsValidBarcode(List<BarcodeInfo> barcodeInfos, BarcodeInfo bci)

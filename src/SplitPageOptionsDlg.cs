@@ -107,8 +107,9 @@ namespace PDFSplit
             tbEveryPage.Text = sevPg;
 
             // Activation is deferred about 300 ms so the dialog comes to the front after it is
-            // shown; the timer stops itself after one tick.
+            // shown; the timer stops itself after one tick and is released when the dialog closes.
             Timer timerSetActive = new Timer();
+            this.FormClosed += (fs, fe) => timerSetActive.Dispose();
             timerSetActive.Tick += (ts, te) =>
             {
                 (ts as Timer).Stop();

@@ -130,11 +130,6 @@ namespace GdPicture10
             document = null;
             return stat = GdPictureStatus.OK;
         }
-
-        public GdPictureStatus ClosePath()
-        {
-            return stat = GdPictureStatus.OK;
-        }
     }
 
     public class GdPictureImaging
