@@ -1,29 +1,23 @@
 // Stand-in for the PDF library that PDFSplit writes its split files with. Pages are copied with
-// PdfPig; the licence calls are only recorded.
+// PdfPig; the licence calls unlock nothing.
 namespace PdfNET
 {
     using System;
-    using System.Collections.Generic;
     using System.IO;
     using UglyToad.PdfPig.Writer;
 
     public static class License
     {
-        public static List<string> Calls { get; } = new List<string>();
-
         public static void UnlockDemo(string text)
         {
-            Calls.Add("UnlockDemo");
         }
 
         public static void Unlock()
         {
-            Calls.Add("Unlock");
         }
 
         public static void UnlockService()
         {
-            Calls.Add("UnlockService");
         }
     }
 
