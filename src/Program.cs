@@ -314,7 +314,7 @@ namespace PDFSplit
             List<SplitErrors> sErrors = new List<SplitErrors>();
             int splitPages = 0;
             bool bSuccess = false;
-            bool bIsChosenOne = false;
+            bool bAllPagesSplit = false;
             cfg.key = "SOFTWARE\\GalviVel\\eDocPrintPro\\PDFSplit\\" + destinationPrinterAltName;
             cfg.ReadReg(freePrinter);
             bool bSave = cfg.b_ask;
@@ -515,14 +515,14 @@ namespace PDFSplit
                 {
                     // find first split page
                     int firstPage = -1;
-                    foreach (splitMark spp in splitMarks)
+                    foreach (splitMark sm in splitMarks)
                     {
                         if (firstPage < 0)
-                            firstPage = spp.Page;
+                            firstPage = sm.Page;
                         else
                         {
-                            if (firstPage > spp.Page)
-                                firstPage = spp.Page;
+                            if (firstPage > sm.Page)
+                                firstPage = sm.Page;
                         }
                     }
 
@@ -538,7 +538,7 @@ namespace PDFSplit
                                 to = splitMarks[i + 1].Page - 1;
 
                             string destPath = splitMarks[i].Path;
-                            bool ck = false;
+                            bool bFailed = false;
 
                             string directoryPath = System.IO.Path.GetDirectoryName(destPath);
                             if (!System.IO.Directory.Exists(directoryPath))
@@ -551,10 +551,10 @@ namespace PDFSplit
                                 {
                                     string err = PDFSplit.Properties.Resources.CannotCreateDestFolder + " " + ex.Message;
                                     errors.Add(err);
-                                    ck = true;
+                                    bFailed = true;
                                 }
                             }
-                            if (!ck)
+                            if (!bFailed)
                             {
                                 try
                                 {
@@ -564,11 +564,11 @@ namespace PDFSplit
                                 {
                                     string err = PDFSplit.Properties.Resources.IncorrectDestPath + " \"" + destPath + "\" (" + ex.Message + ")";
                                     errors.Add(err);
-                                    ck = true;
+                                    bFailed = true;
                                 }
                             }
 
-                            if (!ck)
+                            if (!bFailed)
                             {
                                 bool bExtracted = false;
                                 try
@@ -607,7 +607,7 @@ namespace PDFSplit
 
                     // remove split pages from original document
                     if (okPages.Count == usedPages.Length)
-                        bIsChosenOne = true;
+                        bAllPagesSplit = true;
                     else
                     {
                         PdfDocument.RemovePages(originalFile, originalFile + "$", okPages.ToArray());
@@ -654,17 +654,17 @@ namespace PDFSplit
                                         File.Delete(dlgSave.FileName);
                                     File.Move(destPath1, dlgSave.FileName);
 
-                                    RegistryKey hkcu2 = Registry.CurrentUser.CreateSubKey(cfg.key);
+                                    RegistryKey regKey = Registry.CurrentUser.CreateSubKey(cfg.key);
                                     try
                                     {
-                                        if (hkcu2 != null)
+                                        if (regKey != null)
                                         {
-                                            hkcu2.SetValue("last-folder", Path.GetDirectoryName(dlgSave.FileName));
+                                            regKey.SetValue("last-folder", Path.GetDirectoryName(dlgSave.FileName));
                                         }
                                     }
                                     finally
                                     {
-                                        if (hkcu2 != null) ((IDisposable)hkcu2).Dispose();
+                                        if (regKey != null) ((IDisposable)regKey).Dispose();
                                     }
                                     dlgSave.Dispose();
 
@@ -686,17 +686,17 @@ namespace PDFSplit
                                         File.Delete(dlgSave.FileName);
                                     File.Move(destPath1, dlgSave.FileName);
 
-                                    RegistryKey hkcu2 = Registry.CurrentUser.CreateSubKey(cfg.key);
+                                    RegistryKey regKey = Registry.CurrentUser.CreateSubKey(cfg.key);
                                     try
                                     {
-                                        if (hkcu2 != null)
+                                        if (regKey != null)
                                         {
-                                            hkcu2.SetValue("last-folder", Path.GetDirectoryName(dlgSave.FileName));
+                                            regKey.SetValue("last-folder", Path.GetDirectoryName(dlgSave.FileName));
                                         }
                                     }
                                     finally
                                     {
-                                        if (hkcu2 != null) ((IDisposable)hkcu2).Dispose();
+                                        if (regKey != null) ((IDisposable)regKey).Dispose();
                                     }
                                     dlgSave.Dispose();
 
@@ -720,10 +720,10 @@ namespace PDFSplit
                 }
                 catch { }
                 ShowMessage(hwnd, ex.Message);
-                bIsChosenOne = false;
+                bAllPagesSplit = false;
             }
 
-            if (bIsChosenOne)
+            if (bAllPagesSplit)
             {
                 try
                 {
@@ -814,9 +814,9 @@ namespace PDFSplit
             return 0;
         }
 
-        public static void GetSplitMarks(string pdfPath, out int numPfPages, string[] files, string folder)
+        public static void GetSplitMarks(string pdfPath, out int numPdfPages, string[] files, string folder)
         {
-            numPfPages = 0;
+            numPdfPages = 0;
             GdPictureStatus result = GdPictureStatus.OK;
 
             LicenseManager licenseManager = new LicenseManager();
@@ -846,7 +846,7 @@ namespace PDFSplit
 
             int iPage = 1;
             int iTotalPages = pdf.GetPageCount();
-            numPfPages = iTotalPages;
+            numPdfPages = iTotalPages;
 
             usedPages = new bool[iTotalPages];
             for (int i = 0; i < iTotalPages; i++)
@@ -867,13 +867,13 @@ namespace PDFSplit
 
                     if (cfg.folderEnd.Length == 0 || cfg.nameStart.Length == 0)
                     {
-                        int fuIndex = s.IndexOf(cfg.folderStart);
-                        if (fuIndex >= 0)
+                        int startFolder = s.IndexOf(cfg.folderStart);
+                        if (startFolder >= 0)
                         {
-                            int nameEnd = s.IndexOf(cfg.nameEnd, fuIndex + cfg.folderStart.Length);
+                            int nameEnd = s.IndexOf(cfg.nameEnd, startFolder + cfg.folderStart.Length);
                             if (nameEnd > 0)
                             {
-                                string splitPath = s.Substring(fuIndex + cfg.folderStart.Length, nameEnd - fuIndex - cfg.folderStart.Length);
+                                string splitPath = s.Substring(startFolder + cfg.folderStart.Length, nameEnd - startFolder - cfg.folderStart.Length);
                                 splitPath = splitPath.Replace("\n", "");
                                 splitPath = splitPath.Replace("\r", "");
                                 splitPath = splitPath.Replace("\t", "");
@@ -967,15 +967,15 @@ namespace PDFSplit
             else if(cfg.splitUsing == SplitByCase.pageNumbers)
             {
                 // chosen pages OR every page
-                int inp = 0;
+                int dot = 0;
                 string namePre = "split";
-                inp = files[0].LastIndexOf(".");
-                namePre = files[0].Substring(0, inp);
-                int iPages = 1;
+                dot = files[0].LastIndexOf(".");
+                namePre = files[0].Substring(0, dot);
+                int iPart = 1;
 
                 if (cfg.bChoosePages)
                 {
-                    string[] pages1 = null;
+                    string[] pages = null;
                     int ix = cfg.choosePages.IndexOf(',');
 
                     if (ix > 0)
@@ -990,37 +990,37 @@ namespace PDFSplit
                     else if (cfg.choosePages != "1")
                         cfg.choosePages = "1," + cfg.choosePages;
 
-                    pages1 = cfg.choosePages.Split(new char[] { ',' });
-                    List<int> iPages1 = new List<int>();
-                    foreach (string s in pages1)
+                    pages = cfg.choosePages.Split(new char[] { ',' });
+                    List<int> pageNumbers = new List<int>();
+                    foreach (string s in pages)
                     {
-                        int n1 = -1;
-                        try { n1 = Convert.ToInt32(s); }
+                        int n = -1;
+                        try { n = Convert.ToInt32(s); }
                         catch { }
-                        if (n1 > 0)
-                            iPages1.Add(n1);
+                        if (n > 0)
+                            pageNumbers.Add(n);
                     }
-                    iPages1.Sort();
-                    pages1 = new string[iPages1.Count];
-                    for (int i = 0; i < iPages1.Count; i++)
+                    pageNumbers.Sort();
+                    pages = new string[pageNumbers.Count];
+                    for (int i = 0; i < pageNumbers.Count; i++)
                     {
-                        pages1[i] = iPages1[i].ToString();
+                        pages[i] = pageNumbers[i].ToString();
                     }
 
-                    foreach (string page1 in pages1)
+                    foreach (string page in pages)
                     {
-                        string iPagesS = iPages.ToString();
-                        iPagesS = iPagesS.PadLeft(3, '0');
+                        string sPart = iPart.ToString();
+                        sPart = sPart.PadLeft(3, '0');
 
-                        string sp = folder + "\\" + namePre + "_" + iPagesS + ".pdf";
+                        string partPath = folder + "\\" + namePre + "_" + sPart + ".pdf";
                         int split = -1;
-                        try { split = Convert.ToInt32(page1); }
+                        try { split = Convert.ToInt32(page); }
                         catch { }
                         if (split > 0 && split <= iTotalPages)
                         {
-                            splitMark sm = new splitMark(sp, split);
+                            splitMark sm = new splitMark(partPath, split);
                             splitMarks.Add(sm);
-                            iPages++;
+                            iPart++;
                         }
                     }
                 }
@@ -1030,14 +1030,14 @@ namespace PDFSplit
                         cfg.everyPage = 1;
                     for (int i = 1; i <= iTotalPages; i += cfg.everyPage)
                     {
-                        string iPagesS = iPages.ToString();
-                        iPagesS = iPagesS.PadLeft(3, '0');
+                        string sPart = iPart.ToString();
+                        sPart = sPart.PadLeft(3, '0');
 
-                        string sp = folder + "\\" + namePre + "_" + iPagesS + ".pdf";
+                        string partPath = folder + "\\" + namePre + "_" + sPart + ".pdf";
 
-                        splitMark sm = new splitMark(sp, i);
+                        splitMark sm = new splitMark(partPath, i);
                         splitMarks.Add(sm);
-                        iPages++;
+                        iPart++;
                     }
                 }
             }
@@ -1048,9 +1048,9 @@ namespace PDFSplit
                 GdPictureImaging img = new GdPictureImaging();
                 List<BarcodeInfo> barcodeInfos = new List<BarcodeInfo>();
                 string namePre = "split";
-                int inp = 0;
-                inp = files[0].LastIndexOf(".");
-                namePre = files[0].Substring(0, inp);
+                int dot = 0;
+                dot = files[0].LastIndexOf(".");
+                namePre = files[0].Substring(0, dot);
 
                 for (int i = 1; i <= pdf.GetPageCount(); i++)
                 {
@@ -1086,13 +1086,13 @@ namespace PDFSplit
                                     {
                                         barcodeInfos.Add(bi);
 
-                                        string sp = folder + "\\" + namePre + "_" + value + ".pdf";
+                                        string partPath = folder + "\\" + namePre + "_" + value + ".pdf";
                                         int split = -1;
                                         try { split = Convert.ToInt32(i); }
                                         catch { }
                                         if (split <= 0 || split > iTotalPages)
                                             break;
-                                        splitMark sm = new splitMark(sp, split);
+                                        splitMark sm = new splitMark(partPath, split);
                                         splitMarks.Add(sm);
                                         break;
                                     }                                    
@@ -1143,8 +1143,8 @@ namespace PDFSplit
         }
         public static void InstallPlugin(int uiLevel, bool silentPlugin, bool forceAddPlugin)
         {
-            InstallEDocPlugin eDocP = new InstallEDocPlugin(uiLevel, silentPlugin, forceAddPlugin);
-            eDocP.InstallPlugin();
+            InstallEDocPlugin installer = new InstallEDocPlugin(uiLevel, silentPlugin, forceAddPlugin);
+            installer.InstallPlugin();
         }
         public static void InstallPlugin(string installFolder)
         {
@@ -1211,20 +1211,20 @@ namespace PDFSplit
                 return false;
 
             string escapedPrn = prn.Replace("\\", "\\\\").Replace("'", "\\'");
-            string selQ = string.Format("SELECT * from Win32_Printer WHERE Name LIKE '%{0}'", escapedPrn);
+            string query = string.Format("SELECT * from Win32_Printer WHERE Name LIKE '%{0}'", escapedPrn);
             try
             {
-                System.Management.ManagementObjectSearcher mSearch = new System.Management.ManagementObjectSearcher(selQ);
-                if (mSearch != null)
+                System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher(query);
+                if (searcher != null)
                 {
-                    System.Management.ManagementObjectCollection mCollection = mSearch.Get();
-                    if (mCollection != null)
+                    System.Management.ManagementObjectCollection collection = searcher.Get();
+                    if (collection != null)
                     {
-                        foreach (System.Management.ManagementObject mObject in mCollection)
+                        foreach (System.Management.ManagementObject printer in collection)
                         {
-                            foreach (System.Management.PropertyData pCollection in mObject.Properties)
+                            foreach (System.Management.PropertyData property in printer.Properties)
                             {
-                                if (pCollection.Name == "DriverName" && Convert.ToString(pCollection.Value) == "eDocPrintPro")
+                                if (property.Name == "DriverName" && Convert.ToString(property.Value) == "eDocPrintPro")
                                     return true;
                             }
                         }
@@ -1302,42 +1302,42 @@ namespace PDFSplit
 
                 // remove Locked flag in Local_Machine profile
                 string l_m_SubKey = "Software\\GalviVel\\eDocPrintPro\\Def\\eDocnpf";
-                RegistryKey l_m3 = Registry.LocalMachine.OpenSubKey(l_m_SubKey, true);
+                RegistryKey l_m_def = Registry.LocalMachine.OpenSubKey(l_m_SubKey, true);
                 try
                 {
-                    if (l_m3 != null)
+                    if (l_m_def != null)
                     {
                         try
                         {
-                            l_m3.DeleteValue("Locked");
-                            l_m3.Close();
+                            l_m_def.DeleteValue("Locked");
+                            l_m_def.Close();
                         }
                         catch { }
                     }
                 }
                 finally
                 {
-                    if (l_m3 != null) l_m3.Dispose();
+                    if (l_m_def != null) l_m_def.Dispose();
                 }
 
                 // remove Locked flag in Current_User profile
-                string lSubKey = "Software\\GalviVel\\eDocPrintPro\\eDocnpf";
-                RegistryKey l = Registry.CurrentUser.OpenSubKey(lSubKey, true);
+                string c_u_SubKey = "Software\\GalviVel\\eDocPrintPro\\eDocnpf";
+                RegistryKey c_u = Registry.CurrentUser.OpenSubKey(c_u_SubKey, true);
                 try
                 {
-                    if (l != null)
+                    if (c_u != null)
                     {
                         try
                         {
-                            l.DeleteValue("Locked");
-                            l.Close();
+                            c_u.DeleteValue("Locked");
+                            c_u.Close();
                         }
                         catch { }
                     }
                 }
                 finally
                 {
-                    if (l != null) l.Dispose();
+                    if (c_u != null) c_u.Dispose();
                 }
 
                 // add Locked flag in Local_Machine profile
@@ -1411,28 +1411,28 @@ namespace PDFSplit
                 }
 
                 // write plugin chain
-                RegistryKey hkcu4 = Registry.LocalMachine.CreateSubKey(l_m_SubKey + "\\Plugins", RegistryKeyPermissionCheck.ReadWriteSubTree);
+                RegistryKey l_plugins = Registry.LocalMachine.CreateSubKey(l_m_SubKey + "\\Plugins", RegistryKeyPermissionCheck.ReadWriteSubTree);
                 try
                 {
-                    if (hkcu4 != null)
+                    if (l_plugins != null)
                     {
                         try
                         {
-                            hkcu4.SetValue("Ask Chain", 0);
-                            hkcu4.SetValue("Chain1", "PDFSplit\t\tPDFSplit\t");
-                            hkcu4.SetValue("ChainCount", 1);
-                            hkcu4.SetValue("Current chain", "Chain1");
-                            hkcu4.SetValue("Delete document", 0);
-                            hkcu4.SetValue("Delete processed", 0);
-                            hkcu4.SetValue("Enabled", 1);
-                            hkcu4.Close();
+                            l_plugins.SetValue("Ask Chain", 0);
+                            l_plugins.SetValue("Chain1", "PDFSplit\t\tPDFSplit\t");
+                            l_plugins.SetValue("ChainCount", 1);
+                            l_plugins.SetValue("Current chain", "Chain1");
+                            l_plugins.SetValue("Delete document", 0);
+                            l_plugins.SetValue("Delete processed", 0);
+                            l_plugins.SetValue("Enabled", 1);
+                            l_plugins.Close();
                         }
                         catch { }
                     }
                 }
                 finally
                 {
-                    if (hkcu4 != null) hkcu4.Dispose();
+                    if (l_plugins != null) l_plugins.Dispose();
                 }
             }
             catch
@@ -1469,9 +1469,9 @@ namespace PDFSplit
                 if (idx <= 0)
                     return null;
 
-                string fn = args.Name.Substring(0, idx) + ".dll";
+                string fileName = args.Name.Substring(0, idx) + ".dll";
                 string path = GetGalviVel();
-                path = System.IO.Path.Combine(path, fn);
+                path = System.IO.Path.Combine(path, fileName);
 
                 return Assembly.LoadFile(path);
             }
