@@ -222,8 +222,7 @@ namespace PDFSplit
                     catch { }
                     if (eport == null)
                     {
-                        string invalidDriver = PDFSplit.Properties.Resources.InvalidEDocDriver;
-                        MessageBox.Show(new ForeWnd(), invalidDriver, PDFSplit.Properties.Resources.pluginTitle);
+                        MessageBox.Show(new ForeWnd(), PDFSplit.Properties.Resources.InvalidEDocDriver, PDFSplit.Properties.Resources.pluginTitle);
                         return 0;
                     }
                     try
@@ -247,7 +246,6 @@ namespace PDFSplit
                     catch { }
                     if (eport == null)
                     {
-                        string invalidDriver = PDFSplit.Properties.Resources.InvalidEDocDriver;
                         return 0;  // remove
                     }
 
@@ -634,11 +632,10 @@ namespace PDFSplit
                         if (cfg.lastFolder.Length > 0)
                             dlgSave.InitialDirectory = cfg.lastFolder;
 
-                        string destPath1 = downloadFolder + "\\" + inputFiles[0];
-                        dlgSave.FileName = System.IO.Path.GetFileName(destPath1);
+                        dlgSave.FileName = System.IO.Path.GetFileName(originalFile);
 
                         dlgSave.Title = PDFSplit.Properties.Resources.PdfSplitSaveAs;
-                        if (dlgSave.InitialDirectory.ToLower() == System.IO.Path.GetDirectoryName(destPath1).ToLower())
+                        if (dlgSave.InitialDirectory.ToLower() == System.IO.Path.GetDirectoryName(originalFile).ToLower())
                             dlgSave.OverwritePrompt = false;
                         else
                             dlgSave.OverwritePrompt = true;
@@ -646,13 +643,13 @@ namespace PDFSplit
 
                         if (hwnd == IntPtr.Zero)
                         {
-                            if (dlgSave.ShowDialog() == DialogResult.OK && dlgSave.FileName.ToLower() != destPath1.ToLower())
+                            if (dlgSave.ShowDialog() == DialogResult.OK && dlgSave.FileName.ToLower() != originalFile.ToLower())
                             {
                                 try
                                 {
                                     if (File.Exists(dlgSave.FileName))
                                         File.Delete(dlgSave.FileName);
-                                    File.Move(destPath1, dlgSave.FileName);
+                                    File.Move(originalFile, dlgSave.FileName);
 
                                     RegistryKey regKey = Registry.CurrentUser.CreateSubKey(cfg.key);
                                     try
@@ -664,7 +661,7 @@ namespace PDFSplit
                                     }
                                     finally
                                     {
-                                        if (regKey != null) ((IDisposable)regKey).Dispose();
+                                        if (regKey != null) regKey.Dispose();
                                     }
                                     dlgSave.Dispose();
 
@@ -678,13 +675,13 @@ namespace PDFSplit
                         }
                         else
                         {
-                            if (dlgSave.ShowDialog(Control.FromHandle(hwnd)) == DialogResult.OK && dlgSave.FileName.ToLower() != destPath1.ToLower())
+                            if (dlgSave.ShowDialog(Control.FromHandle(hwnd)) == DialogResult.OK && dlgSave.FileName.ToLower() != originalFile.ToLower())
                             {
                                 try
                                 {
                                     if (File.Exists(dlgSave.FileName))
                                         File.Delete(dlgSave.FileName);
-                                    File.Move(destPath1, dlgSave.FileName);
+                                    File.Move(originalFile, dlgSave.FileName);
 
                                     RegistryKey regKey = Registry.CurrentUser.CreateSubKey(cfg.key);
                                     try
@@ -696,7 +693,7 @@ namespace PDFSplit
                                     }
                                     finally
                                     {
-                                        if (regKey != null) ((IDisposable)regKey).Dispose();
+                                        if (regKey != null) regKey.Dispose();
                                     }
                                     dlgSave.Dispose();
 
@@ -1072,7 +1069,6 @@ namespace PDFSplit
                             numbarcodes = img.Barcode1DReaderGetBarcodeCount();
                             if (numbarcodes > 0)
                             {
-                                string value = "";
                                 for (int j = 1; j <= img.Barcode1DReaderGetBarcodeCount(); j++)
                                 {
                                     BarcodeInfo bi = new BarcodeInfo();
@@ -1080,19 +1076,15 @@ namespace PDFSplit
                                     bi.pageBar = j;
                                     bi.type = img.Barcode1DReaderGetBarcodeType(j);
                                     bi.value = img.Barcode1DReaderGetBarcodeValue(j);
-                                    value = bi.value;
 
                                     if (IsValidBarcode(barcodeInfos, bi))
                                     {
                                         barcodeInfos.Add(bi);
 
-                                        string partPath = folder + "\\" + namePre + "_" + value + ".pdf";
-                                        int split = -1;
-                                        try { split = Convert.ToInt32(i); }
-                                        catch { }
-                                        if (split <= 0 || split > iTotalPages)
+                                        string partPath = folder + "\\" + namePre + "_" + bi.value + ".pdf";
+                                        if (i <= 0 || i > iTotalPages)
                                             break;
-                                        splitMark sm = new splitMark(partPath, split);
+                                        splitMark sm = new splitMark(partPath, i);
                                         splitMarks.Add(sm);
                                         break;
                                     }                                    
@@ -1156,16 +1148,14 @@ namespace PDFSplit
             catch { }
             if (ePort == null)
             {
-                string invalidDriver = PDFSplit.Properties.Resources.InvalidEDocDriver;
-                MessageBox.Show(new ForeWnd(), invalidDriver, PDFSplit.Properties.Resources.pluginTitle);
+                MessageBox.Show(new ForeWnd(), PDFSplit.Properties.Resources.InvalidEDocDriver, PDFSplit.Properties.Resources.pluginTitle);
                 return;
             }
 
             short prns = ePort.GetPrintersCount();
             if (prns == 0)
             {
-                string errCountPrinters = PDFSplit.Properties.Resources.CannotDetect;
-                MessageBox.Show(new ForeWnd(), errCountPrinters, PDFSplit.Properties.Resources.pluginTitle);
+                MessageBox.Show(new ForeWnd(), PDFSplit.Properties.Resources.CannotDetect, PDFSplit.Properties.Resources.pluginTitle);
                 return;
             }
 
@@ -1264,8 +1254,7 @@ namespace PDFSplit
             catch { }
             if (ePort == null)
             {
-                string invalidDriver = PDFSplit.Properties.Resources.InvalidEDocDriver;
-                MessageBox.Show(new ForeWnd(), invalidDriver, PDFSplit.Properties.Resources.pluginTitle);
+                MessageBox.Show(new ForeWnd(), PDFSplit.Properties.Resources.InvalidEDocDriver, PDFSplit.Properties.Resources.pluginTitle);
                 return;
             }
 
