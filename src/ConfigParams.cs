@@ -15,7 +15,7 @@ namespace PDFSplit
         /// <summary>
         /// Barcode type used when the stored list yields no entries at all.
         /// </summary>
-        private const int DefaultBarcodeType = 4096;
+        private const GdPicture10.Barcode1DReaderType DefaultBarcodeType = GdPicture10.Barcode1DReaderType.Barcode1DReaderCode128;
 
         public bool b_ask;
         private List<Barcode1DTag> recognizeTypes = new List<Barcode1DTag>();
@@ -134,7 +134,7 @@ namespace PDFSplit
                             vBarcodes = barcodesList.Split(';');
                             foreach (var stype in vBarcodes)
                             {
-                                iBarcode = DefaultBarcodeType;
+                                iBarcode = (int)DefaultBarcodeType;
                                 try
                                 {
                                     // TryParse sets iBarcode to 0 when the entry is not a number.
@@ -154,7 +154,7 @@ namespace PDFSplit
                         // Guarantees at least one barcode type whenever the key exists.
                         if (recognizeTypes.Count == 0)
                         {
-                            var barcode = new Barcode1DTag((GdPicture10.Barcode1DReaderType)DefaultBarcodeType);
+                            var barcode = new Barcode1DTag(DefaultBarcodeType);
                             recognizeTypes.Add(barcode);
                         }
                         readKey.Close();
@@ -284,18 +284,18 @@ namespace PDFSplit
 
             // Sorting makes duplicates adjacent, so comparing neighbours finds all of them. The
             // scan restarts after each removal because the indices shift.
-            bool bDoSort;
+            bool bRemoved;
             do
             {
-                bDoSort = false;
+                bRemoved = false;
                 for (int i = 1; i < lListPage.Count; i++)
                     if (lListPage[i] == lListPage[i - 1])
                     {
                         lListPage.RemoveAt(i);
-                        bDoSort = true;
+                        bRemoved = true;
                         break;
                     }
-            } while (bDoSort);
+            } while (bRemoved);
 
             string s = "";
             foreach (var pageNumb in lListPage)

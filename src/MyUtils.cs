@@ -136,17 +136,16 @@ namespace PDFSplit
         {
             if (ePort == null)
                 return;
-            var pNb = ePort.GetPrintersCount();
-            if (pNb == 0) return;
+            var prns = ePort.GetPrintersCount();
+            if (prns == 0) return;
             // The port's printer indices are 1-based, hence i + 1.
-            for (short i = 0; i < pNb; i++)
+            for (short i = 0; i < prns; i++)
             {
                 var prn = ePort.GetPrinterNameFromIndex((short)(i + 1));
                 // This printer name is skipped, matched case-insensitively.
                 if (prn.ToLower() == "eDocnpf".ToLower())
                     continue;
-                var b = IsEDocPrintPro(prn);
-                if (b)
+                if (IsEDocPrintPro(prn))
                     printerNames.Add(prn);
             }
         }
@@ -160,23 +159,23 @@ namespace PDFSplit
         {
             // Backslash and single quote are escaped so the name fits inside the quoted WQL
             // string.
-            var prnName = (prn ?? "").Replace("\\", "\\\\").Replace("'", "\\'");
+            var escapedPrn = (prn ?? "").Replace("\\", "\\\\").Replace("'", "\\'");
             // The leading % also matches names with a prefix, such as a network printer path
             // ending in prn.
-            string sprinter = $"SELECT * from Win32_Printer WHERE Name LIKE '%{prnName}'";
+            string query = $"SELECT * from Win32_Printer WHERE Name LIKE '%{escapedPrn}'";
             try
             {
-                var searcher = new ManagementObjectSearcher(sprinter);
+                var searcher = new ManagementObjectSearcher(query);
                 if (searcher != null)
                 {
-                    var searcherCollect = searcher.Get();
-                    if (searcherCollect != null)
+                    var collection = searcher.Get();
+                    if (collection != null)
                     {
-                        foreach (var p in searcherCollect)
+                        foreach (var printer in collection)
                         {
-                            foreach (var p2 in p.Properties)
+                            foreach (var property in printer.Properties)
                             {
-                                if (p2.Name == "DriverName" && p2.Value.ToString() == "eDocPrintPro")
+                                if (property.Name == "DriverName" && property.Value.ToString() == "eDocPrintPro")
                                 {
                                     return true;
                                 }
@@ -197,17 +196,17 @@ namespace PDFSplit
         /// </summary>
         public static string GetPrinterAltName(string printerName)
         {
-            string invalidCharactersString = printerName;
+            string printerAltName = printerName;
             var invalidChars = System.IO.Path.GetInvalidFileNameChars();
             int pos = printerName.LastIndexOfAny(invalidChars);
             if (pos >= 0)
             {
                 foreach (var invalidChar in invalidChars)
                 {
-                    invalidCharactersString = invalidCharactersString.Replace(invalidChar, '_');
+                    printerAltName = printerAltName.Replace(invalidChar, '_');
                 }
             }
-            return invalidCharactersString;
+            return printerAltName;
         }
 
         public static string GetGalviVel()
@@ -274,10 +273,10 @@ namespace PDFSplit
         /// </summary>
         public static void GetRegCoords(string coordName, ref int left, ref int top)
         {
-            string sRegistryParthTop = regPath + "\\" + argPrinterAlt + "\\Coords";
+            string coordsKey = regPath + "\\" + argPrinterAlt + "\\Coords";
             try
             {
-                using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(sRegistryParthTop))
+                using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(coordsKey))
                 {
                     if (key != null)
                     {
@@ -301,10 +300,10 @@ namespace PDFSplit
         /// </summary>
         public static void SaveRegCoords(string coordName, int left, int top)
         {
-            string regSubNodeCoords = regPath + "\\" + argPrinterAlt + "\\Coords";
+            string coordsKey = regPath + "\\" + argPrinterAlt + "\\Coords";
             try
             {
-                using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(regSubNodeCoords))
+                using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(coordsKey))
                 {
                     if (key != null)
                     {
@@ -398,8 +397,7 @@ namespace PDFSplit
                 return "";
             // Otherwise returns the enum name with "Barcode1DReader" removed. A value that is not
             // a defined member prints as its number.
-            var s = bcType.ToString().Replace("Barcode1DReader", "");
-            return s;
+            return bcType.ToString().Replace("Barcode1DReader", "");
         }
     }
 }

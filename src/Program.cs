@@ -412,7 +412,7 @@ namespace PDFSplit
                         cfg.posY = spDlg.Top;
                         try
                         {
-                            cfg.everyPage = Convert.ToInt32(spDlg.sevPg);
+                            cfg.everyPage = Convert.ToInt32(spDlg.sEveryPage);
                         }
                         catch { }
 

@@ -13,7 +13,7 @@ namespace PDFSplit
         /// </summary>
         public bool bChoosePages;
         public string choosePages = "";
-        public string sevPg = "1";
+        public string sEveryPage = "1";
         public bool bSearchText = true;
         public bool bSplitbarcodes;
         private string printer = "";
@@ -23,12 +23,12 @@ namespace PDFSplit
         /// Fields are set before InitializeComponent; the radio state is applied later in Load, so
         /// the designer default of text search does not overwrite it.
         /// </summary>
-        public SplitPageOptionsDlg(IntPtr parent, bool pbChoosePages, string pchoosePages, string psevPg,bool pbSearchText, 
+        public SplitPageOptionsDlg(IntPtr parent, bool pbChoosePages, string pchoosePages, string psEveryPage,bool pbSearchText, 
             bool splitbarcodes, string printer, string printerAlt)
         {
             bChoosePages = pbChoosePages;
             choosePages = pchoosePages;
-            sevPg = psevPg;
+            sEveryPage = psEveryPage;
             this.bSearchText = pbSearchText;
             this.printer = printer;
             this.printerAlt = printerAlt;
@@ -41,7 +41,7 @@ namespace PDFSplit
         {
             this.bChoosePages = this.rbChoosePages.Checked;
             this.choosePages = this.tbChoosePages.Text;
-            this.sevPg = this.tbEveryPage.Text;
+            this.sEveryPage = this.tbEveryPage.Text;
             bSearchText = this.rbSeachText.Checked;
             this.bSplitbarcodes = rbBarcode.Checked;
             this.DialogResult = DialogResult.OK;
@@ -104,7 +104,7 @@ namespace PDFSplit
             // Texts are filled even when their boxes are disabled, so switching modes shows the
             // previous values.
             tbChoosePages.Text = choosePages;
-            tbEveryPage.Text = sevPg;
+            tbEveryPage.Text = sEveryPage;
 
             // Activation is deferred about 300 ms so the dialog comes to the front after it is
             // shown; the timer stops itself after one tick and is released when the dialog closes.

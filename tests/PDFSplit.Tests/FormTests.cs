@@ -51,7 +51,7 @@ namespace PDFSplit.Tests
             Assert.False(dlg.bSearchText);
             Assert.False(dlg.bSplitbarcodes);
             Assert.False(dlg.bChoosePages);
-            Assert.Equal("2", dlg.sevPg);
+            Assert.Equal("2", dlg.sEveryPage);
             Assert.Equal("3", dlg.choosePages);
             Assert.Equal("PDF Split - Printer", dlg.Text);
         }
