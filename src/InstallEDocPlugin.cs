@@ -10,7 +10,7 @@ namespace PDFSplit
     /// </summary>
     public class InstallEDocPlugin
     {
-        private const int FullUILevel = 5;
+        public const int FullUILevel = 5;
         private int uiLevel;
         private bool silentPlugin;
         private bool forceAddPlugin;

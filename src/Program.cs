@@ -64,7 +64,7 @@ namespace PDFSplit
             bool bConfigParam = false;
             bool bInstallParam = false;
             bool bRemoveParam = false;
-            int uiLevel = 5;
+            int uiLevel = InstallEDocPlugin.FullUILevel;
             bool silentPlugin = false;
             bool forceAddPlugin = false;
             bool freePrinter = false;
